@@ -1,0 +1,4 @@
+namespace WelriNex
+{
+    public class EmptyStub { }
+}
