@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using WelriNex.UserClass;
 using WelriNex.Struct;
 using System.IO.Ports;
 using System.Net.Sockets;
