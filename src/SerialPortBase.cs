@@ -180,8 +180,7 @@ namespace WelriNex
         /// <summary>
         /// Checksum used on received frames: the sum modulo 256 of every byte except the last,
         /// which is the slot where the check byte itself sits. For example, 5A A5 01 18 01 00 sums
-        /// to 0x219, so the check byte is 0x19. An empty array throws, because Convert.ToByte
-        /// receives 0 anyway but the loop bound becomes -1; a one-byte array gives 0.
+        /// to 0x119, so the check byte is 0x19. An empty or one-byte array gives 0.
         /// </summary>
         public static byte GetCheck(byte[] sourceFram)
         {

@@ -92,10 +92,10 @@ namespace WelriNex.Function
             // "105", not "15".
             string str = strLow.Length == 2 ? strHigh + strLow : strHigh + "0" + strLow;
             str = str.Length == 3 ? str + "0" : str;
-            // Values above 0x7F are read as 16-bit two's complement: "FF","FF" gives -1 and
-            // "FF","00" gives -256. Values 0x7F and below return 0.
+            // Values above 0x7FFF are read as 16-bit two's complement: "FF","FF" gives -1 and
+            // "FF","00" gives -256. Values 0x7FFF and below return 0.
             int iNumber = Convert.ToInt32(str, 16);
-            if (iNumber > 0x7F)
+            if (iNumber > 0x7FFF)
             {
                 int iNum = (iNumber - 1);
                 string Binary = string.Empty;
@@ -221,8 +221,7 @@ namespace WelriNex.Function
         /// <returns></returns>
         public static byte[] HexStringToByte(long tmp)
         {
-            // Only the first four of the seven bytes are set; the last three stay zero.
-            byte[] b = new byte[7];
+            byte[] b = new byte[4];
             // The hex text is left-padded to eight digits, so 0x1A2B becomes "00001A2B" and gives
             // 00 00 1A 2B. Longer text keeps only its first eight digits.
             string str = Convert.ToString(tmp, 16);
