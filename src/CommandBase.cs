@@ -80,18 +80,28 @@ namespace WelriNex
             FileStream fs = null;
             try
             {
-                fs = File.Open(FileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+                fs = File.Open(FileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
             }
             catch (Exception)
             {
                 return false;
             }
             byte[] data = this.GetBytes();
-            fs.Position = 0;
-            fs.Write(data, 0, data.Length);
-            fs.Flush();
-            fs.Close();
-            fs.Dispose();
+            try
+            {
+                fs.Position = 0;
+                fs.Write(data, 0, data.Length);
+                fs.Flush();
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+            }
             return true;
         }
 

@@ -93,6 +93,7 @@ namespace WelriNex
                 }
 
                 //绑定事件
+                WelriNex.Const.Global.Sp.DataReceived -= new SerialDataReceivedEventHandler(com_DataReceived);
                 WelriNex.Const.Global.Sp.DataReceived += new SerialDataReceivedEventHandler(com_DataReceived);
 
                 WelriNex.Const.Global.Sp.Open();     //  打开串口
@@ -267,12 +268,11 @@ namespace WelriNex
                             // appends the rest.
                             break;
                         }
-                        // Everything currently buffered is taken as one frame and the buffer is
-                        // emptied. The check is then read from the last buffered byte, not from
-                        // offset length + 5.
-                        rcvBuf = new byte[buffer.Count];       //存储整帧数据
-                        depLen = buffer.Count;             //需要删除的数据长度
-                        buffer.CopyTo(0, rcvBuf, 0, buffer.Count);
+                        // One frame of length + 6 bytes is taken; bytes after it stay in the buffer
+                        // for the next pass of the loop.
+                        rcvBuf = new byte[rcvLen + 6];       //存储整帧数据
+                        depLen = rcvLen + 6;             //需要删除的数据长度
+                        buffer.CopyTo(0, rcvBuf, 0, depLen);
 
                         str = BytesToHexStr(rcvBuf);
                         LogHelper.LogFrame("Received via serial port:   " + str);
@@ -282,14 +282,12 @@ namespace WelriNex
                         if (GetCheck(rcvBuf) != rcvBuf[depLen - 1])
                         {
                             LogHelper.LogFrame("CRC check is failed:   " + str);
-                            // The buffer is already empty at this point, so the loop ends and the
-                            // bad frame is not retried.
+                            // The bad frame is dropped and the loop goes on with the bytes after it.
                             continue;
                         }
 
                         TranslateCommand2(rcvBuf);
-                        // Only one reply is decoded per event.
-                        break;
+                        continue;
 
                     }
                     else                                       //非完整帧，丢弃

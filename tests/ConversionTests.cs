@@ -26,6 +26,7 @@ namespace WelriNex.Tests
             Assert.Equal(-256, Calc.HexStringToNegative("FF", "00"));
             Assert.Equal(-32768, Calc.HexStringToNegative("80", "0"));
             Assert.Equal(0, Calc.HexStringToNegative("00", "80"));
+            Assert.Equal(0, Calc.HexStringToNegative("F", "FF"));
         }
 
         [Fact]
@@ -49,10 +50,11 @@ namespace WelriNex.Tests
         }
 
         [Fact]
-        public void DecimalPairsToBytes()
+        public void DigitPairsToBytes()
         {
             Assert.Equal(new byte[] { 12, 34, 56, 78 }, Calc.StringToByte("12345678"));
-            Assert.Equal(new byte[] { 0, 0, 0, 1, 23 }, Calc.HexTenStringToFiveByte("123"));
+            Assert.Equal(new byte[] { 0, 0, 0, 0x01, 0x23 }, Calc.HexTenStringToFiveByte("123"));
+            Assert.Equal(new byte[] { 0x1A, 0x2B, 0x3C, 0x4D, 0x5E }, Calc.HexTenStringToFiveByte("1A2B3C4D5E"));
         }
 
         [Fact]
@@ -112,6 +114,7 @@ namespace WelriNex.Tests
         public void HexTextAndFrameChecks()
         {
             Assert.Equal(new byte[] { 0x5A, 0xA5, 0x01 }, BasicOptions.strToToHexByte("5A A5 01"));
+            Assert.Equal(new byte[] { 0x5A, 0xA5, 0x01 }, BasicOptions.strToToHexByte("5A A5 1"));
             Assert.Equal("41-42-a-", BasicOptions.StringToHexString("AB\n", Encoding.ASCII, "-"));
 
             Assert.Equal(0xFF, SerialPortBase.GetCS(new byte[] { 0x5A, 0xA5 }));

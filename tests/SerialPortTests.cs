@@ -103,6 +103,33 @@ namespace WelriNex.Tests
         }
 
         /// <summary>
+        /// A new port of the port's own type, which the tests cannot name: there are two.
+        /// </summary>
+        private static T New<T>(T port) where T : new()
+        {
+            return new T();
+        }
+
+        [Fact]
+        public void TwoAnswersReadTogetherAreBothDecoded()
+        {
+            // A fresh port whose first handler holds the first DataReceived until both answers
+            // are waiting, so the library reads them in one go.
+            Global.Sp = New(Global.Sp);
+            ManualResetEvent bothSent = new ManualResetEvent(false);
+            System.IO.Ports.SerialDataReceivedEventHandler hold = delegate { bothSent.WaitOne(); };
+            Global.Sp.DataReceived += hold;
+            Open();
+            Global.strGetIP = "";
+            Global.strMac4 = "";
+            Assert.True(options.SendData((byte)Global.CMD_LOW.GetIp, new byte[0]));
+            Assert.True(options.SendData((byte)Global.CMD_LOW.GetMac, new byte[0]));
+            bothSent.Set();
+            WaitFor(() => Global.strGetIP == "0.0.0.0" && Global.strMac4 == "00");
+            Global.Sp.DataReceived -= hold;
+        }
+
+        /// <summary>
         /// A frame as the device sends it, with its check byte.
         /// </summary>
         private static byte[] Answer(byte cmd, params byte[] data)

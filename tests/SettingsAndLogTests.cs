@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using WelriNex.Log;
 using Xunit;
 
@@ -39,9 +40,12 @@ namespace WelriNex.Tests
         }
 
         [Fact]
-        public void SaveToAMissingFileAndBadBytesFail()
+        public void SaveToANewFileMakesItAndBadBytesFail()
         {
-            Assert.False(new LoginData().SaveToFile(Path.Combine(NewFolder(), "Login.dat")));
+            string folder = NewFolder();
+            Directory.CreateDirectory(folder);
+            Assert.True(new LoginData().SaveToFile(Path.Combine(folder, "Login.dat")));
+            Assert.IsType<LoginData>(CommandBase.ReadFromFile(Path.Combine(folder, "Login.dat")));
             Assert.Throws<InvalidCastException>(() => CommandBase.GetObject(new byte[] { 1, 2, 3 }));
         }
 
@@ -69,6 +73,24 @@ namespace WelriNex.Tests
             LogHelper.WriteLog("first", folder, "test.log");
             LogHelper.WriteLog("second", folder, "test.log");
             Assert.Equal(new[] { "first", "second" }, File.ReadAllLines(Path.Combine(folder, "test.log")));
+        }
+
+        [Fact]
+        public void TwoThreadsLoggingTogetherLoseNoLine()
+        {
+            string folder = NewFolder();
+            ThreadStart write = delegate
+            {
+                for (int i = 0; i < 200; i++)
+                {
+                    LogHelper.WriteLog("line " + i, folder, "test.log");
+                }
+            };
+            Thread other = new Thread(write);
+            other.Start();
+            write();
+            other.Join();
+            Assert.Equal(400, File.ReadAllLines(Path.Combine(folder, "test.log")).Length);
         }
     }
 }

@@ -89,9 +89,9 @@ namespace WelriNex.Function
         {
             int result = 0;
             // A low part of any length other than two gets a "0" in front, so "1" and "5" become
-            // "105", not "15".
+            // "105", not "15". A three-digit result also gets a "0" in front: "0105".
             string str = strLow.Length == 2 ? strHigh + strLow : strHigh + "0" + strLow;
-            str = str.Length == 3 ? str + "0" : str;
+            str = str.Length == 3 ? "0" + str : str;
             // Values above 0x7FFF are read as 16-bit two's complement: "FF","FF" gives -1 and
             // "FF","00" gives -256. Values 0x7FFF and below return 0.
             int iNumber = Convert.ToInt32(str, 16);
@@ -254,8 +254,8 @@ namespace WelriNex.Function
             byte[] b = new byte[5];
             if (tmp.Length < 10)
             {
-                // Left-padded to ten characters, with each pair parsed as decimal, so "123"
-                // becomes "0000000123" and gives {0, 0, 0, 1, 23}.
+                // Left-padded to ten characters, with each pair parsed as hex, so "123"
+                // becomes "0000000123" and gives {0, 0, 0, 0x01, 0x23}.
                 while (10 - tmp.Length > 0)
                 {
                     tmp = "0" + tmp;
@@ -267,11 +267,11 @@ namespace WelriNex.Function
             string str3 = tmp.Substring(4, 2);
             string str4 = tmp.Substring(6, 2);
             string str5 = tmp.Substring(8, 2);
-            b[0] = Convert.ToByte(str1);
-            b[1] = Convert.ToByte(str2);
-            b[2] = Convert.ToByte(str3);
-            b[3] = Convert.ToByte(str4);
-            b[4] = Convert.ToByte(str5);
+            b[0] = Convert.ToByte(str1, 16);
+            b[1] = Convert.ToByte(str2, 16);
+            b[2] = Convert.ToByte(str3, 16);
+            b[3] = Convert.ToByte(str4, 16);
+            b[4] = Convert.ToByte(str5, 16);
             return b;
         }
         /// <summary>
@@ -335,9 +335,9 @@ namespace WelriNex.Function
 
             try
             {
-                // The port only has to parse as Int32. The address must be a dotted quad with each
-                // octet from 0 to 255, and leading zeros such as "01" are allowed.
-                int.Parse(port);
+                // The port must parse as a number from 0 to 65535. The address must be a dotted quad
+                // with each octet from 0 to 255, and leading zeros such as "01" are allowed.
+                ushort.Parse(port);
                 return Regex.IsMatch(ip, @"^((2[0-4]\d|25[0-5]|[01]?\d\d?)\.){3}(2[0-4]\d|25[0-5]|[01]?\d\d?)$");
             }
             catch

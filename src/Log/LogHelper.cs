@@ -125,17 +125,21 @@ namespace WelriNex.Log
             if (!Directory.Exists(logPath))
                 Directory.CreateDirectory(logPath);
 
-            //创建文件
-            if (!File.Exists(logFileName))
-                File.Create(logFileName).Close();
-
-            //追加内容
-            msg += message;
-            try
+            // One writer at a time, so two threads neither truncate nor lock out each other's lines.
+            lock (FileLock)
             {
-                WriteToFile(logFileName, msg);
+                //创建文件
+                if (!File.Exists(logFileName))
+                    File.Create(logFileName).Close();
+
+                //追加内容
+                msg += message;
+                try
+                {
+                    WriteToFile(logFileName, msg);
+                }
+                catch { }
             }
-            catch { }
 
         }
 
@@ -143,9 +147,10 @@ namespace WelriNex.Log
         {
             // Append mode opens at the end of the file and creates it if missing. Each call adds
             // one line.
-            StreamWriter wh = new StreamWriter(new FileStream(fileName, FileMode.Append));
-            wh.WriteLine(msg);
-            wh.Close();
+            using (StreamWriter wh = new StreamWriter(new FileStream(fileName, FileMode.Append)))
+            {
+                wh.WriteLine(msg);
+            }
         }
     }
 }

@@ -139,7 +139,7 @@ namespace WelriNex.Protocal
         {
             hexString = hexString.Replace(" ", "");
             // An odd digit count gets a trailing space so the last substring still has two
-            // characters.
+            // characters; it is trimmed, so the lone digit is read as one byte.
             if ((hexString.Length % 2) != 0)
                 hexString += " ";
 
@@ -147,7 +147,7 @@ namespace WelriNex.Protocal
             for (int i = 0; i < returnBytes.Length; i++)
             {
 
-                returnBytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
+                returnBytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2).Trim(), 16);
             }
 
             return returnBytes;
