@@ -29,8 +29,8 @@ namespace WelriNex.Function
                 char[] BinaryArray = Convert.ToString(iNumber, 2).PadLeft(16, '0').ToArray();
                 foreach (char item in BinaryArray)
                 {
-                    // 48 is the character code of '0', so each bit is inverted here.
-                    if (Convert.ToInt32(item) == 48)
+                    // Each bit is inverted here.
+                    if (item == '0')
                     {
                         //0->1
                         Binary += "1";
@@ -63,7 +63,7 @@ namespace WelriNex.Function
                 char[] BinaryArray = Convert.ToString(iNum, 2).PadLeft(8, '0').ToArray();
                 foreach (char item in BinaryArray)
                 {
-                    if (Convert.ToInt32(item) == 48)
+                    if (item == '0')
                     {
                         //0->1
                         Binary += "1";
@@ -102,7 +102,7 @@ namespace WelriNex.Function
                 char[] BinaryArray = Convert.ToString(iNum, 2).PadLeft(16, '0').ToArray();
                 foreach (char item in BinaryArray)
                 {
-                    if (Convert.ToInt32(item) == 48)
+                    if (item == '0')
                     {
                         //0->1
                         Binary += "1";
@@ -304,7 +304,6 @@ namespace WelriNex.Function
             // Base64 of the text in Encoding.Default, which is the system ANSI code page on .NET
             // Framework. Decrypt restores it only under the same code page.
             byte[] bytes = Encoding.Default.GetBytes(value);
-            string base64 = Convert.ToBase64String(bytes);
             return Convert.ToBase64String(bytes);
         }
 
@@ -317,7 +316,6 @@ namespace WelriNex.Function
         {
             // Input that is not valid Base64 throws FormatException.
             byte[] bytes = Convert.FromBase64String(value);
-            string base64 = Encoding.Default.GetString(bytes);
             return Encoding.Default.GetString(bytes);
         }
         /// <summary>
@@ -377,10 +375,9 @@ namespace WelriNex.Function
             for (int i = 0; i < bytes.Length; i++)
             {
                 // 2是两位，前的0表示不足两位时钱空格补0，X表示转换为16进制,三位写4;
-                short aa = (short)bytes[i];
                 // Each byte gives two uppercase digits and a space, the last one included, so
                 // {0x6F, 0x00} gives "6F 00 ". HexStrToBytes reads this format back.
-                returnStr.Append(aa.ToString("X2") + " ");
+                returnStr.Append(bytes[i].ToString("X2") + " ");
             }
             return returnStr.ToString();
         }
