@@ -118,7 +118,6 @@ namespace WelriNex.Log
 
         public static void WriteLog(string message, string logPath, string logName)
         {
-            string msg = "";
             string logFileName = Path.Combine(logPath, logName);
 
             //创建文件夹
@@ -133,10 +132,9 @@ namespace WelriNex.Log
                     File.Create(logFileName).Close();
 
                 //追加内容
-                msg += message;
                 try
                 {
-                    WriteToFile(logFileName, msg);
+                    WriteToFile(logFileName, message);
                 }
                 catch { }
             }

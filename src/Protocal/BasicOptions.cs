@@ -85,7 +85,7 @@ namespace WelriNex.Protocal
             string[] arrayStr = ipStr.Split('.');
             return ((((((0xFFFFFF00 | (byte.Parse(arrayStr[3]))) & 0xFFFF00FF)
                 | (uint.Parse(arrayStr[2]) << 8)) & 0xFF00FFFF)
-                    | (uint.Parse(arrayStr[1]) << (8 * 2))) & 0x00FFFFFF) | uint.Parse(arrayStr[0]) << (8 * 3); ;
+                    | (uint.Parse(arrayStr[1]) << (8 * 2))) & 0x00FFFFFF) | uint.Parse(arrayStr[0]) << (8 * 3);
         }
 
         /// <summary>
@@ -109,9 +109,8 @@ namespace WelriNex.Protocal
                 receiveData[3] = byte.Parse(arrayStr[3]);
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var error = ex.Message;
             }
             return false;
         }
