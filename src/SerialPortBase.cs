@@ -48,9 +48,9 @@ namespace WelriNex
                 // false result with errString set.
                 WelriNex.Const.Global.Sp.BaudRate = int.Parse(pi.baud);//串口波特率
                 WelriNex.Const.Global.Sp.DataBits = int.Parse(pi.byteSize); //设置数据位
-                // A value of -1 is SerialPort.InfiniteTimeout, so writes and reads never time out.
-                WelriNex.Const.Global.Sp.WriteTimeout = -1; //设置超时读取时间
-                WelriNex.Const.Global.Sp.ReadTimeout = -1; //设置超时读取时间
+                // Writes and reads never time out.
+                WelriNex.Const.Global.Sp.WriteTimeout = SerialPort.InfiniteTimeout; //设置超时读取时间
+                WelriNex.Const.Global.Sp.ReadTimeout = SerialPort.InfiniteTimeout; //设置超时读取时间
                 // DataReceived is raised as soon as a single byte arrives. Frames are therefore
                 // rebuilt from several events in com_DataReceived.
                 WelriNex.Const.Global.Sp.ReceivedBytesThreshold = 1;
@@ -159,8 +159,7 @@ namespace WelriNex
             var sb = new System.Text.StringBuilder();
             for (int i = 0; i < bytes.Length; i++)
             {
-                short v = bytes[i];
-                sb.Append(v.ToString("X2") + " ");
+                sb.Append(bytes[i].ToString("X2") + " ");
             }
             return sb.ToString();
         }
@@ -247,7 +246,6 @@ namespace WelriNex
                 }
                 byte[] buf = new byte[n];   //声明一个临时数组存储当前来的串口数据
                 WelriNex.Const.Global.Sp.Read(buf, 0, n);//读取缓冲数据
-                string str = BytesToHexStr(buf);
 
                 buffer.AddRange(buf);
                 depLen = buffer.Count;
@@ -274,7 +272,7 @@ namespace WelriNex
                         depLen = rcvLen + 6;             //需要删除的数据长度
                         buffer.CopyTo(0, rcvBuf, 0, depLen);
 
-                        str = BytesToHexStr(rcvBuf);
+                        string str = BytesToHexStr(rcvBuf);
                         LogHelper.LogFrame("Received via serial port:   " + str);
                         buffer.RemoveRange(0, depLen); //从缓冲区中移除
 
@@ -317,9 +315,9 @@ namespace WelriNex
             string strMac5 = "";
             string strMac6 = "";
 
-            switch (recvBuf[2])
+            switch ((WelriNex.Const.Global.CMD_LOW)recvBuf[2])
             {
-                case 0x01: //设置IP地址
+                case WelriNex.Const.Global.CMD_LOW.SetIp: //设置IP地址
                     if (!AnalysisAckSetIP(recvBuf, ref strIp))
                     {
                         WelriNex.Const.Global.setIP = false;
@@ -331,7 +329,7 @@ namespace WelriNex
                     WelriNex.Const.Global.setIP = true;
                     Console.Write("设置IP AnalysisAckSetIP执行成功！！！");break;
                     }
-                case 0x02: //读取IP地址
+                case WelriNex.Const.Global.CMD_LOW.GetIp: //读取IP地址
                     if (!AnalysisAckGetIP(recvBuf, ref strIp))
                     {
                         Console.Write("读取IP执行错误！！！");
@@ -343,7 +341,7 @@ namespace WelriNex
                         Console.Write("读取IP执行成功！！！");
                         break;
                     } 
-                case 0x03: //设置子网掩码
+                case WelriNex.Const.Global.CMD_LOW.SetMask: //设置子网掩码
                     if (!AnalysisAckSetSubMask(recvBuf, ref strIp))
                     {
                         WelriNex.Const.Global.setSubMask = false;
@@ -356,7 +354,7 @@ namespace WelriNex
                         Console.Write("设置Mask AnalysisAckSetSubMask执行成功！！！");
                     break;
                     }
-                case 0x04: //读取子网掩码
+                case WelriNex.Const.Global.CMD_LOW.GetMask: //读取子网掩码
                     if (!AnalysisAckGetSubMask(recvBuf, ref strIp))
                     {
 
@@ -369,7 +367,7 @@ namespace WelriNex
                     Console.Write("读取子网掩码执行成功！！！");
                     break;
                     }
-                case 0x05: //设置MAC地址(6个字节)
+                case WelriNex.Const.Global.CMD_LOW.SetMac: //设置MAC地址(6个字节)
                     if (!AnalysisAckSetMacAdd(recvBuf, ref strIp))
                     {
                         WelriNex.Const.Global.setMac = false;
@@ -382,7 +380,7 @@ namespace WelriNex
                         Console.Write("设置Mac AnalysisAckSetMacAdd执行成功！！！");
                     break;
                     }
-                case 0x06: //读取MAC地址(6个字节)
+                case WelriNex.Const.Global.CMD_LOW.GetMac: //读取MAC地址(6个字节)
                     if (!AnalysisAckGetMacAdd(recvBuf, ref strMac1, ref strMac2, ref strMac3, ref strMac4, ref strMac5, ref strMac6))
                     {
                         Console.Write("读取MAC执行错误！！！");
@@ -401,7 +399,7 @@ namespace WelriNex
                         Console.Write("读取MAC执行成功！！！");
                     break;
                     }
-                case 0x07: //设置SN
+                case WelriNex.Const.Global.CMD_LOW.SetSN: //设置SN
                     if (!AnalysisAckSetSN(recvBuf, ref strIp))
                         {
                         WelriNex.Const.Global.setSN = false;
@@ -414,7 +412,7 @@ namespace WelriNex
                         Console.Write("设置SN AnalysisAckSetSN执行成功！！！");
                         break;
                         }
-                case 0x08: //读取SN
+                case WelriNex.Const.Global.CMD_LOW.GetSN: //读取SN
                     if (!AnalysisAckGetSN(recvBuf, ref strIp))
                         {
                             Console.Write("读取SN执行错误！！！");
@@ -426,7 +424,7 @@ namespace WelriNex
                             Console.Write("读取SN执行成功！！！");
                             break;
                         }
-                case 0x09: //设置SNMP IP
+                case WelriNex.Const.Global.CMD_LOW.SetSnmpIp: //设置SNMP IP
                     if (!AnalysisAckSetSnmpIP(recvBuf, ref strIp))
                         {
                         WelriNex.Const.Global.setSNMP = false;
@@ -439,7 +437,7 @@ namespace WelriNex
                         Console.Write("设置SNMP IP AnalysisAckSetSnmpIP执行成功！！！");
                         break;
                         }
-                case 0x0a://读取SNMP IP
+                case WelriNex.Const.Global.CMD_LOW.GetSnmpIp://读取SNMP IP
                     if (!AnalysisAckGetSnmpIP(recvBuf, ref strIp))
                         {
                             Console.Write("读取SNMP IP执行错误！！！");
@@ -451,7 +449,7 @@ namespace WelriNex
                             Console.Write("读取SNMP IP执行成功！！！");
                             break;
                         }
-                case 0x0b: //设置Default gateway
+                case WelriNex.Const.Global.CMD_LOW.SetDefaultGateway: //设置Default gateway
                     if (!AnalysisAckSetDefaultGateway(recvBuf, ref strIp))
                         {
                         WelriNex.Const.Global.setDG = false;
@@ -465,7 +463,7 @@ namespace WelriNex
                         Console.Write("设置Default gateway AnalysisAckSetDefaultGateway执行成功！！！");
                         break;
                         }
-                case 0x0c://读取默认网关
+                case WelriNex.Const.Global.CMD_LOW.GetDefaultGateway://读取默认网关
                 if (!AnalysisAckGetDefaultGateway(recvBuf, ref strIp))
                 {
                     Console.Write("读取默认网关执行错误！！！");
@@ -477,7 +475,7 @@ namespace WelriNex
                     Console.Write("读取默认网关执行成功！！！");
                     break;
                 }
-                case 0x0d: //设置光机SN
+                case WelriNex.Const.Global.CMD_LOW.SetLightSN: //设置光机SN
                     if (!AnalysisAckSetLightSN(recvBuf, ref strIp))
                     {
                         WelriNex.Const.Global.setLightSN = false;
@@ -490,7 +488,7 @@ namespace WelriNex
                         Console.Write("设置Light SN AnalysisAckSetSN执行成功！！！");
                         break;
                     }
-                case 0x0e: //读取光机SN
+                case WelriNex.Const.Global.CMD_LOW.GetLightSN: //读取光机SN
                     if (!AnalysisAckGetLightSN(recvBuf, ref strIp))
                     {
                         Console.Write("读取Light SN执行错误！！！");

@@ -13,6 +13,8 @@ namespace System.IO.Ports
 {
     public class SerialPort
     {
+        public const int InfiniteTimeout = -1;
+
         /// <summary>
         /// Data length of each Get command's answer before its Set has kept any data.
         /// </summary>
